@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace BeldaRel
+{
+    public partial class App : Application
+    {
+    }
+}
