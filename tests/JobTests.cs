@@ -6,13 +6,13 @@ public class JobTests
 {
     // A 64 KiB data area in its final order: chassis at byte 6, gearbox at byte 8, the type marker
     // "21132" and its sixth byte at byte 16, the version text at byte 32696.
-    static byte[] Image(byte chassis, byte gearbox, char typeByte, string version = "0401AB1234567890")
+    static byte[] Image(byte chassis, byte gearbox, char typeByte)
     {
         var image = new byte[65536];
         image[6] = chassis;
         image[8] = gearbox;
         Encoding.ASCII.GetBytes("21132" + typeByte).CopyTo(image, 16);
-        Encoding.ASCII.GetBytes(version).CopyTo(image, 32696);
+        Encoding.ASCII.GetBytes("0401AB1234567890").CopyTo(image, 32696);
         return image;
     }
 
