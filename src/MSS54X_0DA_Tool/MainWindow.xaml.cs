@@ -76,11 +76,12 @@ namespace MSS54X_0DA_Tool
                     FileNameBox.Text = FilePath;
 
                 }
-                catch (IOException)
+                // A data record cut short makes Substring throw ArgumentOutOfRangeException.
+                catch (Exception ex) when (ex is IOException || ex is ArgumentOutOfRangeException)
                 {
                     System.Windows.MessageBox.Show("File in use or is not a valid binary, please try another.");
                     IsFileLoaded = false;
-                    SaveFileButton.IsEnabled = true;
+                    SaveFileButton.IsEnabled = false;
                     return;
                 }
 
@@ -91,7 +92,8 @@ namespace MSS54X_0DA_Tool
             if (FilePath == "")
             {
                 StatusText.Text = "Select a Binary dumbass!...";
-                SaveFileButton.IsEnabled = true;
+                // Save stays available only for an image that an earlier browse loaded.
+                SaveFileButton.IsEnabled = IsFileLoaded;
                 return;
             }
 
@@ -114,6 +116,8 @@ namespace MSS54X_0DA_Tool
                     sanitised = SwapPart;
                 }
 
+            try
+            {
                 // Type must be read first because the version offset depends on it.
                 string HexDMEType = DMEInfo.GetDMEType(sanitised);
                 DMEVersionStatic = DMEInfo.GetDMEVersion(sanitised, HexDMEType);
@@ -128,6 +132,16 @@ namespace MSS54X_0DA_Tool
                     ChassisBox.Text = HexChassisType;
                     return;
                 }
+            }
+            // An image too short for the offsets above makes Substring throw.
+            catch (ArgumentOutOfRangeException)
+            {
+                System.Windows.MessageBox.Show("File in use or is not a valid binary, please try another.");
+                StatusText.Text = "Please select a valid MSS52 / MSS54 0DA File...";
+                IsFileLoaded = false;
+                SaveFileButton.IsEnabled = false;
+                return;
+            }
 
   
 
