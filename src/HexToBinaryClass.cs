@@ -5,7 +5,7 @@ public class HexToBinaryClass
    /// <summary>
    /// Expects an even-length hex string; an odd trailing digit throws in Convert.ToByte.
    /// </summary>
-   public byte[] ConvertBinaryToHex(string hex)
+   public byte[] ConvertHexToBinary(string hex)
     {
         int count = hex.Length;   
         // Two hex characters make one byte, e.g. 131072 characters give 65536 bytes.

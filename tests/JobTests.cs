@@ -38,7 +38,7 @@ public class JobTests
     {
         byte[] image = Image(0x10, 0x05, '1');
 
-        Assert.Equal(image, new HexToBinaryClass().ConvertBinaryToHex(Convert.ToHexString(image)));
+        Assert.Equal(image, new HexToBinaryClass().ConvertHexToBinary(Convert.ToHexString(image)));
     }
 
     [Fact]

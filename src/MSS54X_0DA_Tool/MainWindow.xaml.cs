@@ -160,7 +160,7 @@ namespace MSS54X_0DA_Tool
             if (resultFile == true)
             {
                 // Writes the reordered image as raw bytes, not the original hex text.
-                File.WriteAllBytes(saveFile.FileName, HexToBin.ConvertBinaryToHex(sanitised));
+                File.WriteAllBytes(saveFile.FileName, HexToBin.ConvertHexToBinary(sanitised));
                 System.Windows.MessageBox.Show("File Saved OK!");
             }
             else
