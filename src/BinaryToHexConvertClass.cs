@@ -6,7 +6,6 @@ public class BinaryToHexConvertClass
     {
         // Gives two uppercase hex digits per byte with no separator, so the string is twice the
         // byte count.
-        var hex = BitConverter.ToString(BinaryFile).Replace("-", string.Empty);
-        return hex;
+        return BitConverter.ToString(BinaryFile).Replace("-", string.Empty);
     }
 }

@@ -111,9 +111,7 @@ namespace MSS54X_0DA_Tool
                     string Part4 = sanitised.Substring(98304, 32768);
 
                     // Order 2-1-4-3 exchanges the two quarters inside each 32 KiB half.
-                    string SwapPart = Part2 + Part1 + Part4 + Part3;
-
-                    sanitised = SwapPart;
+                    sanitised = Part2 + Part1 + Part4 + Part3;
                 }
 
             try
